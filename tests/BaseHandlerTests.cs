@@ -37,7 +37,7 @@ namespace Tests
         [InlineData("GetHashCode")]
         public void MethodOfBaseHandlerOrObjectIsNotRun(string method)
         {
-            Assert.Throws<NullReferenceException>(Request(method, new StringWriter()));
+            Assert.Equal(404, Assert.Throws<HttpException>(Request(method, new StringWriter())).GetHttpCode());
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Service.WebCommon
                 return compressByte;
             }
 
-
+            compress.Close();
             return imgByte;
         }
 
@@ -88,6 +88,7 @@ namespace Service.WebCommon
             byte[] newImage = (byte[])warterMark.Binary;
 
             warterMark.Close();
+            onTopJpeg.Close();
 
             return newImage;
         }

@@ -34,9 +34,9 @@ namespace LordaLio.Core.Common
             string methodName = RequestHelper.GetParamValue("Method");
 
             MethodInfo m = this.GetType().GetMethod(methodName);
-            if (m != null && !IsHandlerMethod(m))
+            if (m == null || !IsHandlerMethod(m))
             {
-                m = null;
+                throw new HttpException(404, "Not Found");
             }
 
             m.Invoke(this, null);

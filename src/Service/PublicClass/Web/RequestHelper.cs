@@ -10,7 +10,7 @@ namespace Service.PublicClass.Web
         public static string GetParamValue(string name)
         {
             HttpRequest request = HttpContext.Current.Request;
-            return request.QueryString[name] ?? request.Form[name];
+            return request.QueryString[name] ?? request.Form[name] ?? "";
         }
     }
 }
