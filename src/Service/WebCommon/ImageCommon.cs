@@ -14,24 +14,23 @@ namespace Service.WebCommon
         /// <returns>压缩后字节</returns>
         public static byte[] CompressImg(byte[] imgByte, int size)
         {
-            int length = size;              // 长宽
             byte[] compressByte;                    // 压缩后文件内容
 
             ASPJpeg compress = new ASPJpeg();      // 建立压缩类
             compress.OpenBinary(imgByte);                // 打开文件
 
             // 如果图片宽或高超过指定值
-            if (compress.OriginalWidth > length || compress.OriginalHeight > length)
+            if (compress.OriginalWidth > size || compress.OriginalHeight > size)
             {
                 if (compress.OriginalWidth > compress.OriginalHeight)
                 {
-                    compress.Width = length;
-                    compress.Height = compress.OriginalHeight * length / compress.OriginalWidth;
+                    compress.Width = size;
+                    compress.Height = compress.OriginalHeight * size / compress.OriginalWidth;
                 }
                 else
                 {
-                    compress.Height = length;
-                    compress.Width = compress.OriginalWidth * length / compress.OriginalHeight;
+                    compress.Height = size;
+                    compress.Width = compress.OriginalWidth * size / compress.OriginalHeight;
                 }
 
                 compressByte = (byte[])compress.Binary;
@@ -54,7 +53,6 @@ namespace Service.WebCommon
             ASPJpeg watermark = new ASPJpeg();
             watermark.OpenBinary(imgByte);
 
-            string wm = text;
             watermark.Canvas.Font.Color = 0xFF0000;
             watermark.Canvas.Font.Family = "Arial";
             watermark.Canvas.Font.Bold = 1;
@@ -62,7 +60,7 @@ namespace Service.WebCommon
             watermark.Canvas.Font.Quality = 5;
             watermark.Canvas.Font.BkMode = "Opaque";
 
-            watermark.Canvas.Print(10, watermark.Height - 30, wm);
+            watermark.Canvas.Print(10, watermark.Height - 30, text);
 
             byte[] newImage = (byte[])watermark.Binary;
             watermark.Close();
